@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using Foundation;
+
+namespace TelteVik
+{
+    public class Node : NSObject
+    {
+        public IList<Node> Tab2TableList
+        {
+            get
+            {
+                return leaf;
+            }
+           set
+            {
+                leaf = value;
+            }
+        }
+
+        public IList<Node> leaf = new List<Node>();
+        public int MSGCount { get; set; }
+        public int State { get; set; }
+
+        public Node Parent { get; set; }
+        public string Tag { get; set; }
+        public string Name { get; set; }
+        public string Type { get; set; }
+        public string PST { get; set; }
+        public string ContainerClass { get; set; }
+
+        public string FullPath { get; set; } = "";
+        public bool IsItemGroup
+        {
+            get
+            {
+                return Tab2TableList.Count > 0;
+            }
+        }
+        public Node()
+        { }
+
+        public Node(Node parent)
+        {
+            Parent = parent;
+        }
+
+        public Node(string name,string path, string tag, int msgcount,string type)
+        {
+            Name = name;
+            FullPath = path;
+            Tag = tag;
+            MSGCount = msgcount;
+            Type = type;
+        }
+    }
+}
