@@ -2,6 +2,8 @@ namespace TelteVik
 {
     using Foundation;
     using System;
+    using System.IO;
+    using System.Linq;
     using AppKit;
 
     [Register("ViewController")]
@@ -46,6 +48,37 @@ namespace TelteVik
         [Action("addBtn:")]
         private void addBtn(NSObject sender)
         {
+            NSOpenPanel panel = NSOpenPanel.OpenPanel;
+            panel.CanChooseFiles = true;
+            panel.CanChooseDirectories = true;
+            if (panel.RunModal() != 1)
+            {
+                return;
+            }
+            foreach (NSUrl url in panel.Urls)
+            {
+                pathDataSource.Paths.Add(new SelectedPath(url.Path, url.Path, Directory.Exists(url.Path)));
+                tab2DataSource.Tab2TableList.Add(CreateNode(url.Path));
+            }
+            pathTable.ReloadData();
+            tab2Table.ReloadData();
+        }
+
+        // A folder counts the files under it and holds its subfolders, then its files; every node starts unchecked.
+        Node CreateNode(string path)
+        {
+            if (!Directory.Exists(path))
+            {
+                return new Node(Path.GetFileName(path), path, "", 0, "file") { State = 1 };
+            }
+            Node node = new Node(Path.GetFileName(path), path, "", Directory.GetFiles(path, "*", SearchOption.AllDirectories).Length, "dir") { State = 1 };
+            foreach (string child in Directory.GetDirectories(path).OrderBy(p => p).Concat(Directory.GetFiles(path).OrderBy(p => p)))
+            {
+                Node leaf = CreateNode(child);
+                leaf.Parent = node;
+                node.leaf.Add(leaf);
+            }
+            return node;
         }
 
         [Action("wipeBtn:")]
