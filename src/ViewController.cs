@@ -2,6 +2,7 @@ namespace TelteVik
 {
     using Foundation;
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Linq;
     using AppKit;
@@ -20,6 +21,8 @@ namespace TelteVik
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
+
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop, Environment.SpecialFolderOption.Create) + "/MineNix/DataWipe");
 
             tab2Table.AddColumn(new NSTableColumn() { Title = "Selected Files/Folders" });
             foreach (string title in new[] { "Files", "Total Files Count", "Wiped Files Count", "Status" })
@@ -84,6 +87,49 @@ namespace TelteVik
         [Action("wipeBtn:")]
         private void wipeBtn(NSObject sender)
         {
+            foreach (Node topNode in tab2DataSource.Tab2TableList.ToList())
+            {
+                List<Node> files = Files(topNode).ToList();
+                List<Node> ticked = files.Where(file => file.State == 2).ToList();
+                int wiped = 0;
+                foreach (Node file in ticked)
+                {
+                    try
+                    {
+                        Wipe(file.FullPath);
+                        Log.WriteLog(file.FullPath);
+                        (file.Parent?.leaf ?? tab2DataSource.Tab2TableList).Remove(file);
+                        wiped++;
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.WriteErrorLog(" " + ex.Message + " in VC.wipeBtn");
+                    }
+                }
+                exportDataSource.ExportList.Add(new ExportTable(topNode, files.Count.ToString(), wiped.ToString(), wiped == ticked.Count ? "Completed" : "Failed"));
+            }
+            tab2Table.ReloadData();
+            exportTable.ReloadData();
+        }
+
+        static IEnumerable<Node> Files(Node node)
+        {
+            return node.Type == "file" ? new[] { node } : node.leaf.SelectMany(Files);
+        }
+
+        // Overwrites every byte of the file with zeros on the disk, then deletes it.
+        static void Wipe(string path)
+        {
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Write))
+            {
+                byte[] zeros = new byte[4096];
+                for (long done = 0; done < fs.Length; done += zeros.Length)
+                {
+                    fs.Write(zeros, 0, (int)Math.Min(zeros.Length, fs.Length - done));
+                }
+                fs.Flush(true);
+            }
+            File.Delete(path);
         }
 
         [Action("aboutBtn:")]
