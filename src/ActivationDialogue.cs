@@ -190,6 +190,9 @@ namespace TelteVik
 				case 3:
 					strData = "ProType" + ":" + "3";
 					break;
+				case 4:
+					strData = "ProType" + ":" + "4";
+					break;
 				}
                 if (addintoconfigfile(strFile, strData) == 1)
 				{

@@ -34,6 +34,13 @@ namespace TelteVik
             tab2Table.Delegate = new Tab2TableDelegate(this, tab2DataSource);
             exportTable.DataSource = exportDataSource;
             exportTable.Delegate = new ExportTableDelegate(exportDataSource);
+            try
+            {
+                actButton.Hidden = File.ReadAllLines(Constants.configfilepathwithname).Any(line => Security.Decrypt(line, Constants.encdeckey).StartsWith("ProType:"));
+            }
+            catch
+            {
+            }
         }
 
         [Outlet]
@@ -135,11 +142,18 @@ namespace TelteVik
         [Action("aboutBtn:")]
         private void aboutBtn(NSObject sender)
         {
+            AboutUsDialogue dialogue = (AboutUsDialogue)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("AboutUsDialogue");
+            dialogue.Presentor = this;
+            PresentViewControllerAsSheet(dialogue);
         }
 
         [Action("activateBtn:")]
         private void activateBtn(NSObject sender)
         {
+            ActivationDialogue dialogue = (ActivationDialogue)NSStoryboard.FromName("Main", null).InstantiateControllerWithIdentifier("ActivationDialogue");
+            dialogue.Presentor = this;
+            dialogue.HideActButton += (s, e) => actButton.Hidden = true;
+            PresentViewControllerAsSheet(dialogue);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using TelteVik;
 using Xunit;
 
@@ -9,10 +10,12 @@ namespace TelteVik.Tests
     // and gives what its console printed, split into the screens it printed after each command.
     static class Program
     {
-        public static readonly string Home = Directory.CreateTempSubdirectory("teltevik").FullName;
+        public static string Home;
 
-        static Program()
+        [ModuleInitializer]
+        internal static void PointHomeAtATemporaryFolder()
         {
+            Home = Directory.CreateTempSubdirectory("teltevik").FullName;
             Environment.SetEnvironmentVariable("HOME", Home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, ".config"));
         }
