@@ -148,9 +148,9 @@ namespace AppKit
                 field.StringValue = words[1];
             }
             else if (line.StartsWith("click ") && int.TryParse(line.Substring(6), out int row)
-                && outlets.Values.OfType<NSOutlineView>().FirstOrDefault() is NSOutlineView outline && row >= 1 && row <= Rows(outline).Count)
+                && outlets.Values.OfType<NSOutlineView>().FirstOrDefault() is NSOutlineView outline
+                && Rows(outline).ElementAtOrDefault(row - 1).Item is NSObject item)
             {
-                var (item, _) = Rows(outline)[row - 1];
                 Views(outline.Delegate.GetView(outline, outline.TableColumns[0], item)).OfType<NSButton>().First().PerformClick(null);
             }
             else
