@@ -129,7 +129,7 @@ namespace TelteVik
             view.AddSubview(checkBox); //Add checkbox button to cell
 
             checkBox.SetButtonType(NSButtonType.Switch);
-            checkBox.AllowsMixedState = false;
+            checkBox.AllowsMixedState = true;
 
             checkBox.State = this.GetNodeState(node);
 

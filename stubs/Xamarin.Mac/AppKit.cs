@@ -107,7 +107,14 @@ namespace AppKit
 
         public event EventHandler Activated;
         public bool AllowsMixedState { get; set; }
-        public NSCellStateValue State { get; set; }
+
+        // As on the host, a button that allows no mixed state shows a mixed one as on.
+        NSCellStateValue state;
+        public NSCellStateValue State
+        {
+            get => state;
+            set => state = value == NSCellStateValue.Mixed && !AllowsMixedState ? NSCellStateValue.On : value;
+        }
 
         // Nothing is drawn, so the look of the button changes nothing here.
         public void SetButtonType(NSButtonType type)
