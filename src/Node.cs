@@ -6,19 +6,19 @@ namespace TelteVik
 {
     public class Node : NSObject
     {
-        public IList<Node> Tab2TableList
+        public IList<Node> Children
         {
             get
             {
-                return leaf;
+                return children;
             }
            set
             {
-                leaf = value;
+                children = value;
             }
         }
 
-        public IList<Node> leaf = new List<Node>();
+        public IList<Node> children = new List<Node>();
         public int MSGCount { get; set; }
         public int State { get; set; }
 
@@ -34,7 +34,7 @@ namespace TelteVik
         {
             get
             {
-                return Tab2TableList.Count > 0;
+                return Children.Count > 0;
             }
         }
         public Node()

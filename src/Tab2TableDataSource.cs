@@ -23,7 +23,7 @@ namespace TelteVik
             else
             {
                 // Child node
-                return ((Node)item).Tab2TableList.Count;
+                return ((Node)item).Children.Count;
             }
         }
 
@@ -35,7 +35,7 @@ namespace TelteVik
             }
             else
             {
-                return ((Node)item).Tab2TableList[(int)childIndex];
+                return ((Node)item).Children[(int)childIndex];
             }
 
         }

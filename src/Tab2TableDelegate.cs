@@ -33,7 +33,7 @@ namespace TelteVik
             {
                 if (node.IsItemGroup == true)
                 {
-                    foreach (var item in node.leaf)
+                    foreach (var item in node.children)
                     {
                         item.State = state;
                         this.ShowAllNodes(item, state);
@@ -84,7 +84,7 @@ namespace TelteVik
 
                 if (node.IsItemGroup == true)
                 {
-                    foreach (var item in node.leaf)
+                    foreach (var item in node.children)
                     {
                         if (state != item.State)
                         {

@@ -84,9 +84,9 @@ namespace TelteVik
             Node node = new Node(Path.GetFileName(path), path, "", Directory.GetFiles(path, "*", SearchOption.AllDirectories).Length, "dir") { State = 1 };
             foreach (string child in Directory.GetDirectories(path).OrderBy(p => p).Concat(Directory.GetFiles(path).OrderBy(p => p)))
             {
-                Node leaf = CreateNode(child);
-                leaf.Parent = node;
-                node.leaf.Add(leaf);
+                Node childNode = CreateNode(child);
+                childNode.Parent = node;
+                node.children.Add(childNode);
             }
             return node;
         }
@@ -105,7 +105,7 @@ namespace TelteVik
                     {
                         Wipe(file.FullPath);
                         Log.WriteLog(file.FullPath);
-                        (file.Parent?.leaf ?? tab2DataSource.Tab2TableList).Remove(file);
+                        (file.Parent?.children ?? tab2DataSource.Tab2TableList).Remove(file);
                         wiped++;
                     }
                     catch (Exception ex)
@@ -121,7 +121,7 @@ namespace TelteVik
 
         static IEnumerable<Node> Files(Node node)
         {
-            return node.Type == "file" ? new[] { node } : node.leaf.SelectMany(Files);
+            return node.Type == "file" ? new[] { node } : node.children.SelectMany(Files);
         }
 
         // Overwrites every byte of the file with zeros on the disk, then deletes it.

@@ -35,8 +35,8 @@ namespace TelteVik.Tests
             var parent = new Node("top", "/top", "", 2, "dir") { State = 1 };
             var first = new Node("a", "/top/a", "", 0, "file") { State = 1, Parent = parent };
             var second = new Node("b", "/top/b", "", 0, "file") { State = 1, Parent = parent };
-            parent.leaf.Add(first);
-            parent.leaf.Add(second);
+            parent.children.Add(first);
+            parent.children.Add(second);
 
             tree.ShowAllNodes(parent, 2);
             Assert.Equal(new[] { 2, 2 }, new[] { first.State, second.State });
