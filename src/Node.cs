@@ -19,7 +19,7 @@ namespace TelteVik
         }
 
         public IList<Node> children = new List<Node>();
-        public int MSGCount { get; set; }
+        public int FileCount { get; set; }
         public int State { get; set; }
 
         public Node Parent { get; set; }
@@ -45,12 +45,12 @@ namespace TelteVik
             Parent = parent;
         }
 
-        public Node(string name,string path, string tag, int msgcount,string type)
+        public Node(string name,string path, string tag, int filecount,string type)
         {
             Name = name;
             FullPath = path;
             Tag = tag;
-            MSGCount = msgcount;
+            FileCount = filecount;
             Type = type;
         }
     }

@@ -171,7 +171,7 @@ namespace TelteVik
                     else if (node.Type == "dir")
                     {
                         view.ImageView.Image = NSImage.ImageNamed("Folder.png");
-                        view.TextField.StringValue = node.Name + " (" + node.MSGCount.ToString() + ") ";
+                        view.TextField.StringValue = node.Name + " (" + node.FileCount.ToString() + ") ";
                     }
                     else
                     {
