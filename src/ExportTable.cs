@@ -7,16 +7,16 @@ namespace TelteVik
         public Node FirstColumn { get; set; }
         public String SecondColumn { get; set; } = "";
         public String ThirdColumn { get; set; } = "";
-        public String SixthColumn { get; set; } = "";
+        public String FourthColumn { get; set; } = "";
         public ExportTable()
         { }
 
-        public ExportTable(Node FirstColumn, String SecondColumn, String ThirdColumn, String SixthColumn)
+        public ExportTable(Node FirstColumn, String SecondColumn, String ThirdColumn, String FourthColumn)
         {
             this.FirstColumn = FirstColumn;
             this.SecondColumn = SecondColumn;
             this.ThirdColumn = ThirdColumn;
-            this.SixthColumn = SixthColumn;
+            this.FourthColumn = FourthColumn;
         }
     }
 }

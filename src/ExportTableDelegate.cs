@@ -55,7 +55,7 @@ namespace TelteVik
                     view.StringValue = DataSource.ExportList[(int)row].ThirdColumn;
                     break;
                 case "Status":
-                    view.StringValue = DataSource.ExportList[(int)row].SixthColumn;
+                    view.StringValue = DataSource.ExportList[(int)row].FourthColumn;
                     break;
             }
             return view;
