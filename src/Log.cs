@@ -7,7 +7,6 @@ namespace TelteVik
 	{
 		public static bool WriteLog(string str)
 		{
-			bool tempWriteLog = false;
 			try
 			{
 				System.IO.FileStream fs = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "/MineNix/DataWipe/SavingLog.txt", FileMode.Append, FileAccess.Write);
@@ -15,18 +14,15 @@ namespace TelteVik
                 sw.WriteLine(str);
                 sw.Close();
                 fs.Close();
-				tempWriteLog = true;
-				return tempWriteLog;
+				return true;
 			}
 			catch (System.Exception)
 			{
-				tempWriteLog = false;
-				return tempWriteLog;
+				return false;
 			}
 		}
 		public static bool WriteErrorLog(string str)
 		{
-			bool tempWriteErrorLog = false;
 			try
 			{
                 FileStream fs = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "/TelteVikLog.txt", FileMode.Append, FileAccess.Write);
@@ -34,13 +30,11 @@ namespace TelteVik
 				sw.WriteLine(DateTime.Now + " " + str);
 				sw.Close();
                 fs.Close();
-				tempWriteErrorLog = true;
-				return tempWriteErrorLog;
+				return true;
 			}
 			catch (System.Exception)
 			{
-				tempWriteErrorLog = false;
-				return tempWriteErrorLog;
+				return false;
 			}
 		}
 	}
