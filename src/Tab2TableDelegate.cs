@@ -204,29 +204,29 @@ namespace TelteVik
 
         private NSCellStateValue GetNodeState(Node node)
         {
-            Int32 temp = 0;
+            NSCellStateValue state = NSCellStateValue.Off;
             try
             {
                 switch (node.State)
                 {
                     case 2:
-                        temp = 1;
+                        state = NSCellStateValue.On;
                         break;
                     case 1:
-                        temp = 0;
+                        state = NSCellStateValue.Off;
                         break;
                     case 3:
-                        temp = -1;
+                        state = NSCellStateValue.Mixed;
                         break;
                     default:
-                        temp = 0;
+                        state = NSCellStateValue.Off;
                         break;
                 }
-                return ((NSCellStateValue)temp);
+                return state;
             }
             catch
             {
-                return 0;
+                return NSCellStateValue.Off;
             }
 
         }
