@@ -44,7 +44,7 @@ namespace TelteVik
         {
             if (item != null)
             {
-                return ((Node)item)?.IsItemGroup ?? false;
+                return ((Node)item).IsItemGroup;
             }
             else
             {

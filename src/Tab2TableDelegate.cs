@@ -53,19 +53,15 @@ namespace TelteVik
             {
                 if (node != null)
                 {
-                    if (node != null)
+                    if (CheckChildCheckBoxState(node, state) == 0)
                     {
-
-                        if (CheckChildCheckBoxState(node, state) == 0)
-                        {
-                            node.State = state;
-                        }
-                        else
-                        {
-                            node.State = 3;
-                        }
-                        this.ShowAllParent(node.Parent, state);
+                        node.State = state;
                     }
+                    else
+                    {
+                        node.State = 3;
+                    }
+                    this.ShowAllParent(node.Parent, state);
                 }
             }
             catch (Exception ex)
